@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace IxdaRen.DynamicWaterSystem {
+	public abstract class DynamicWaterSolver : MonoBehaviour {
+	}
+}
