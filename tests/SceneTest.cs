@@ -7,15 +7,14 @@ using Xunit;
 
 namespace Tests {
 	/// <summary>Each test starts on an empty scene with no stored preferences, and builds the objects its scripts look up.</summary>
-	public abstract class SceneTest : IDisposable {
+	public abstract class SceneTest {
 		protected SceneTest() {
 			Host.Reset();
 			PlayerPrefs.DeleteAll();
+			Application.loadedLevelName = "";
 			GoogleAnalyticsV4.instance.screens.Clear();
 			AdMediator.interstitialRequests = 0;
 		}
-
-		public void Dispose() { Host.Reset(); }
 
 		protected static GameObject Make(string name, Transform parent = null, string tag = "Untagged") {
 			GameObject o = new GameObject(name);
