@@ -27,8 +27,9 @@ namespace Tests {
 			Rigidbody body = package.AddComponent<Rigidbody>();
 			Animation swing = package.AddComponent<Animation>();
 			Box(Make("body", package.transform));
-			Make("ground").transform.position = new Vector3(0, -1, 4.6f);
-			Box(GameObject.Find("ground"), 2);
+			GameObject ground = Make("ground");
+			ground.transform.position = new Vector3(0, -1, 4.6f);
+			Box(ground, 2);
 
 			Host.Frame(0.25f);
 			Assert.True(swing.enabled);
