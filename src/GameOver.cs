@@ -54,7 +54,7 @@ public class GameOver : MonoBehaviour
 		
 		if(PlayerPrefs.GetString("GameOver")=="TimeUp")
 		{
-			if(Application.platform == RuntimePlatform.Android)
+			if(flag && Application.platform == RuntimePlatform.Android)
 			{
 				AdMediator.showInterstitial();
 			}
@@ -99,7 +99,7 @@ public class GameOver : MonoBehaviour
 		else if(PlayerPrefs.GetString("GameOver")=="Crash")
 		{
 
-			if(Application.platform == RuntimePlatform.Android)
+			if(flag && Application.platform == RuntimePlatform.Android)
 			{
 				AdMediator.showInterstitial();
 			}
@@ -138,7 +138,7 @@ public class GameOver : MonoBehaviour
 		else if(PlayerPrefs.GetString("GameOver")=="carcrash")
 		{
 
-			if(Application.platform == RuntimePlatform.Android)
+			if(flag && Application.platform == RuntimePlatform.Android)
 			{
 				AdMediator.showInterstitial();
 			}
@@ -180,7 +180,7 @@ public class GameOver : MonoBehaviour
 		{
 			
 
-			if(Application.platform == RuntimePlatform.Android)
+			if(flag && Application.platform == RuntimePlatform.Android)
 			{
 				AdMediator.showInterstitial();
 			}
@@ -225,7 +225,7 @@ public class GameOver : MonoBehaviour
 			PlayerPrefs.SetInt("ACU",1);
 			GoogleAnalyticsV4.instance.LogScreen("LevelComplete = "+PlayerPrefs.GetInt("Level"));
 
-			if(Application.platform == RuntimePlatform.Android)
+			if(flag && Application.platform == RuntimePlatform.Android)
 			{
 				AdMediator.showInterstitial();
 			}

@@ -41,7 +41,7 @@ public class HookModified : MonoBehaviour {
 				hit.transform.GetComponent<Animation>().enabled = true;
 				
 			}
-			else if(arzi!=null||havePakage==true){
+			else if(arzi!=null){
 				arzi.GetComponent<Animation>().enabled = false;					
 			}
 
@@ -112,8 +112,8 @@ public class HookModified : MonoBehaviour {
 	}
 	void OnTriggerEnter(Collider other){
 		if(other.transform.tag=="pakage"){
-			// Physics changes and the joint are applied only when nothing is held; the first grab
-			// also advances the objective once.
+			// Physics changes, the joint and the held reference are applied only when nothing is
+			// held; the first grab also advances the objective once.
 			if(dumy==null){
 				other.gameObject.rigidbody.useGravity = false;
 				other.gameObject.rigidbody.drag = 0.0f;
@@ -128,8 +128,8 @@ public class HookModified : MonoBehaviour {
 				// Layer 2 is Unity's Ignore Raycast layer, so the held package no longer blocks
 				// the hook's downward ray.
 				other.gameObject.layer = 2;
+				dumy = other;
 			}
-			dumy = other;
 		}
 	}
 

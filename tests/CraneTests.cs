@@ -5,31 +5,45 @@ using Xunit;
 
 namespace Tests {
 	public class CraneTests : SceneTest {
-		[Fact]
-		public void HookLowersGrabsRisesAndReleasesOnTheNextCarry() {
-			Objectives level = Objectives(Make("zone1").transform, Make("zone2").transform);
+		static readonly Vector3 rest = new Vector3(0.01352432f, -0.369123f, 4.64408f);
+
+		/// <summary>The crane's hook at rest 10 above the ground, with its sound, follow camera, controls and button.</summary>
+		static HookModified Hook(Objectives level) {
 			Transform crane = Make("crane").transform;
 			crane.position = new Vector3(0, 10, 0);
 			HookModified hook = Make("hook", crane).AddComponent<HookModified>();
-			Vector3 rest = new Vector3(0.01352432f, -0.369123f, 4.64408f);
 			hook.transform.localPosition = rest;
 			hook.gameObject.AddComponent<AudioSource>();
 			Box(hook.gameObject, 2, true);
-			DW_GameCamera follow = Make("craneCamera").AddComponent<DW_GameCamera>();
-			hook.craneCamera = follow.transform;
+			hook.craneCamera = Make("craneCamera").AddComponent<DW_GameCamera>().transform;
 			hook.tragetOld = Make("truck").transform;
 			hook.hookDisable = new[] { Make("controls").transform };
 			hook.hook = Make("hookButton").AddComponent<Button>();
 			hook.levelObj = level.transform;
-			GameObject package = Make("package", null, "pakage");
-			package.transform.position = new Vector3(0, 2, 4.6f);
-			Box(package, 2);
-			Rigidbody body = package.AddComponent<Rigidbody>();
-			Animation swing = package.AddComponent<Animation>();
-			Box(Make("body", package.transform));
 			GameObject ground = Make("ground");
 			ground.transform.position = new Vector3(0, -1, 4.6f);
 			Box(ground, 2);
+			return hook;
+		}
+
+		static GameObject Package(Vector3 position) {
+			GameObject package = Make("package", null, "pakage");
+			package.transform.position = position;
+			Box(package, 2);
+			package.AddComponent<Rigidbody>();
+			package.AddComponent<Animation>();
+			Box(Make("body", package.transform));
+			return package;
+		}
+
+		[Fact]
+		public void HookLowersGrabsRisesAndReleasesOnTheNextCarry() {
+			Objectives level = Objectives(Make("zone1").transform, Make("zone2").transform);
+			HookModified hook = Hook(level);
+			DW_GameCamera follow = hook.craneCamera.GetComponent<DW_GameCamera>();
+			GameObject package = Package(new Vector3(0, 2, 4.6f));
+			Rigidbody body = package.rigidbody;
+			Animation swing = package.GetComponent<Animation>();
 
 			Host.Frame(0.25f);
 			Assert.True(swing.enabled);
@@ -55,6 +69,8 @@ namespace Tests {
 			Assert.False(hook.hook.enabled);
 			Run(3);
 			Assert.True(hook.hook.enabled);
+			// Another package that touches the hook while one is held is not taken in its place.
+			Package(hook.transform.position);
 
 			hook.CarryObject();
 			RunUntil(() => hook.GetComponent<FixedJoint>() == null);
@@ -67,6 +83,17 @@ namespace Tests {
 			RunUntil(() => hook.hookDisable[0].gameObject.activeSelf);
 			Assert.False(hook.havePakage);
 			Assert.Equal("zone1", level.arrow.GetComponent<arrow>().goal.name);
+		}
+
+		[Fact]
+		public void HookCarriesAPackageItsRayNeverHit() {
+			HookModified hook = Hook(Objectives(Make("zone1").transform));
+			GameObject package = Package(new Vector3(1.5f, 2, 4.6f));
+			Host.Frame(0.25f);
+			hook.CarryObject();
+			RunUntil(() => hook.hookDisable[0].gameObject.activeSelf);
+			Assert.True(hook.havePakage);
+			Assert.Same(package.rigidbody, hook.GetComponent<FixedJoint>().connectedBody);
 		}
 
 		[Fact]

@@ -47,6 +47,7 @@ namespace Tests {
 		public void LossHidesTheControlsAndVehiclesOnceAndShowsItsDialog(string outcome, string dialog) {
 			PlayerPrefs.SetInt("Level", 3);
 			PlayerPrefs.SetString("GameOver", outcome);
+			Application.platform = RuntimePlatform.Android;
 			Host.Frame(0.25f);
 			Host.Frame(0.25f);
 			foreach (string control in controls) Assert.False(overlay.transform.FindChild(control).gameObject.activeSelf);
@@ -56,9 +57,6 @@ namespace Tests {
 			Assert.NotNull(GameObject.Find(dialog));
 			Assert.Equal(outcome == "carcrash" || outcome == "pakage", overlay.carCrash.gameObject.activeSelf);
 			Assert.Equal(outcome + " = 3", GoogleAnalyticsV4.instance.screens[0]);
-			Assert.Equal(0, AdMediator.interstitialRequests);
-			Application.platform = RuntimePlatform.Android;
-			Host.Frame(0.25f);
 			Assert.Equal(1, AdMediator.interstitialRequests);
 		}
 
@@ -71,7 +69,9 @@ namespace Tests {
 			PlayerPrefs.SetInt("UnlockedLevel", unlocked);
 			PlayerPrefs.SetInt("CBGameOver", count);
 			PlayerPrefs.SetString("GameOver", "Win");
+			Application.platform = RuntimePlatform.Android;
 			Run(1);
+			Assert.Equal(1, AdMediator.interstitialRequests);
 			Assert.Equal(1, PlayerPrefs.GetInt("ACU"));
 			Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("UnlockedLevel"));
 			Assert.Equal(countAfter, PlayerPrefs.GetInt("CBGameOver"));
