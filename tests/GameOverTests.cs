@@ -69,9 +69,10 @@ namespace Tests {
 			PlayerPrefs.SetInt("UnlockedLevel", unlocked);
 			PlayerPrefs.SetInt("CBGameOver", count);
 			PlayerPrefs.SetString("GameOver", "Win");
-			Application.platform = RuntimePlatform.Android;
+			// Off Android no ad is asked for.
+			Application.platform = level == 20 ? RuntimePlatform.LinuxPlayer : RuntimePlatform.Android;
 			Run(1);
-			Assert.Equal(1, AdMediator.interstitialRequests);
+			Assert.Equal(level == 20 ? 0 : 1, AdMediator.interstitialRequests);
 			Assert.Equal(1, PlayerPrefs.GetInt("ACU"));
 			Assert.Equal(unlockedAfter, PlayerPrefs.GetInt("UnlockedLevel"));
 			Assert.Equal(countAfter, PlayerPrefs.GetInt("CBGameOver"));
