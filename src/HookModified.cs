@@ -18,9 +18,9 @@ public class HookModified : MonoBehaviour {
 	public bool havePakage = false;
 	[HideInInspector]
 	public bool changeOnce = true;
-	private Collider dumy = null;
+	private Collider heldPakage = null;
 	private bool pakageDeliver = false;
-	private GameObject arzi = null;
+	private GameObject animatedPakage = null;
 	public Button hook;
 	public Transform levelObj;
 // Use this for initialization
@@ -37,12 +37,12 @@ public class HookModified : MonoBehaviour {
 			// Only the cargo right under the hook animates, and only while no carry cycle is
 			// running.
 			if(cargoAnime==true&&(hit.transform).tag=="pakage"){
-				arzi = hit.transform.gameObject;
+				animatedPakage = hit.transform.gameObject;
 				hit.transform.GetComponent<Animation>().enabled = true;
 				
 			}
-			else if(arzi!=null){
-				arzi.GetComponent<Animation>().enabled = false;					
+			else if(animatedPakage!=null){
+				animatedPakage.GetComponent<Animation>().enabled = false;					
 			}
 
 			if(carry==true){
@@ -57,19 +57,19 @@ public class HookModified : MonoBehaviour {
 						// removed and its physics restored to heavy, damped values.
 						if(havePakage==true){
 							Destroy(gameObject.GetComponent<FixedJoint>());
-							dumy.transform.GetChild(0).GetComponent<BoxCollider>().enabled = true;
-							dumy.rigidbody.useGravity = true;	
-							dumy.gameObject.rigidbody.drag = 1.0f;
-							dumy.gameObject.rigidbody.angularDrag = 15.0f;
-							dumy.gameObject.rigidbody.mass = 1500.0f;
-							dumy.gameObject.layer = 0;
+							heldPakage.transform.GetChild(0).GetComponent<BoxCollider>().enabled = true;
+							heldPakage.rigidbody.useGravity = true;	
+							heldPakage.gameObject.rigidbody.drag = 1.0f;
+							heldPakage.gameObject.rigidbody.angularDrag = 15.0f;
+							heldPakage.gameObject.rigidbody.mass = 1500.0f;
+							heldPakage.gameObject.layer = 0;
 							pakageDeliver =true;
 
 						}
 						movedown=false;
 						// Set after the release check, so a freshly grabbed package is kept this
 						// cycle and released on the next lowering.
-						if(dumy!=null){
+						if(heldPakage!=null){
 							havePakage = true;			
 						}
 					}
@@ -89,7 +89,7 @@ public class HookModified : MonoBehaviour {
 					// Only after a drop are the package references cleared, so a carried package
 					// survives the raise.
 					if(pakageDeliver==true){
-						dumy=null;
+						heldPakage=null;
 						havePakage = false;
 						pakageDeliver = false;
 					}
@@ -114,7 +114,7 @@ public class HookModified : MonoBehaviour {
 		if(other.transform.tag=="pakage"){
 			// Physics changes, the joint and the held reference are applied only when nothing is
 			// held; the first grab also advances the objective once.
-			if(dumy==null){
+			if(heldPakage==null){
 				other.gameObject.rigidbody.useGravity = false;
 				other.gameObject.rigidbody.drag = 0.0f;
 				other.gameObject.rigidbody.angularDrag = 0.0f;
@@ -128,7 +128,7 @@ public class HookModified : MonoBehaviour {
 				// Layer 2 is Unity's Ignore Raycast layer, so the held package no longer blocks
 				// the hook's downward ray.
 				other.gameObject.layer = 2;
-				dumy = other;
+				heldPakage = other;
 			}
 		}
 	}
@@ -156,7 +156,7 @@ public class HookModified : MonoBehaviour {
 	}
 	IEnumerator wait ()  {	
 		yield return new WaitForSeconds (1.0f);
-		dumy.rigidbody.useGravity=false;		
+		heldPakage.rigidbody.useGravity=false;		
 	}
 
 }
