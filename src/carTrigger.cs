@@ -93,7 +93,7 @@ public class carTrigger : MonoBehaviour {
 				   
 					newobjective = false;
 					GameObject.Find ("levelObjects").GetComponent<Objectives> ().changeObjective ();
-					StartCoroutine (Objectvie ());
+					StartCoroutine (AllowNewObjective ());
 				}        
 				 
 				//turn on / off control
@@ -200,7 +200,7 @@ public class carTrigger : MonoBehaviour {
 		Destroy (cnCam.GetChild (19).gameObject); 
 		transform.parent.gameObject.SetActive (false);
 	}
-	IEnumerator Objectvie(){
+	IEnumerator AllowNewObjective(){
 		yield return new WaitForSeconds(5);
 		newobjective = true;
 
