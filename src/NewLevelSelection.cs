@@ -20,7 +20,7 @@ public class NewLevelSelection : MonoBehaviour {
 		Vector3 center = transform.position;
 		for(int i=0;i<levels.childCount;i++)
 		{
-			Vector3 pos = RandomCircle(center, radius );
+			Vector3 pos = NextCirclePoint(center, radius );
 			levels.GetChild(i).transform.position =  pos;
 			levels.GetChild(i).transform.eulerAngles = new Vector3(0,180,0);
 			
@@ -41,7 +41,7 @@ public class NewLevelSelection : MonoBehaviour {
 		
 	}
 	
-	Vector3 RandomCircle ( Vector3 center ,   float  radius) {
+	Vector3 NextCirclePoint ( Vector3 center ,   float  radius) {
 		// Integer division: with 5 icons each step is 72 degrees; counts that don't divide 360
 		// leave a small gap.
 		ang -= 360/levels.childCount;
