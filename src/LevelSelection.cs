@@ -98,7 +98,7 @@ public class LevelSelection : MonoBehaviour {
 		if(Physics.Raycast(myRay,out hit)){
 			
 			if(Input.GetMouseButtonDown(0)){
-				buttonUpFunction(hit);
+				buttonDownFunction(hit);
 			}
 			if(Input.GetMouseButtonUp(0))
 			{
@@ -137,7 +137,7 @@ public class LevelSelection : MonoBehaviour {
 		}
 	}
 	
-	void buttonUpFunction(RaycastHit mhit)
+	void buttonDownFunction(RaycastHit mhit)
 	{
 		for(int i=0;i<Levels.Length;i++)
 		{
