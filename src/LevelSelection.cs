@@ -234,7 +234,6 @@ public class LevelSelection : MonoBehaviour {
 		PlayerPrefs.SetInt("Level",1);
 		for(int j=0;j<Levels.Length;j++)
 		{
-			int k  = j+1;
 			
 			
 		}
