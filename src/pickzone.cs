@@ -201,8 +201,8 @@ public class pickzone : MonoBehaviour
 								if (cars.GetChild (i).tag == "Things") {
 										BoxCollider[] box;
 										box = cars.GetChild (i).transform.GetChild (1).transform.GetChild (0).gameObject.GetComponents<BoxCollider> ();
-										foreach (BoxCollider joint in box) {
-												joint.enabled = true;
+										foreach (BoxCollider boxCollider in box) {
+												boxCollider.enabled = true;
 										}
 										
 										cars.GetChild (i).gameObject.GetComponent<BoxCollider> ().enabled = true;
